@@ -188,7 +188,7 @@ namespace MassRename
 					sortiert = true;
 					for (i = 0; i < dateien.Length - 1; i++) {
 						if (this.sortierung == 0) {
-							if (String.Compare(dateien[i].Substring(dateien[i].LastIndexOf(@"\") + 1),dateien[i + 1].Substring(dateien[i + 1].LastIndexOf(@"\")+1)) > 0) {
+							if (String.Compare(dateien[i].Substring(dateien[i].LastIndexOf(Path.DirectorySeparatorChar) + 1),dateien[i + 1].Substring(dateien[i + 1].LastIndexOf(Path.DirectorySeparatorChar)+1)) > 0) {
 								help = dateien[i];
 								dateien[i] = dateien[i + 1];
 								dateien[i + 1] = help;
@@ -222,9 +222,9 @@ namespace MassRename
 				for (for_i = (dateien.Length - 1) * counterstep; for_i >= 0; for_i += for_step) {
 					datei_neu = this.anfang + (this.start + for_i).ToString(nullen) + this.ende;
 					this.durchlauf++;
-					this.textBox_log.BeginInvoke(new TextDelegate(SetText));
+					this.textBox_log.Invoke(new TextDelegate(SetText));
 					try {
-						File.Move(dateien[durchlauf - 1], dateien[durchlauf - 1].Substring(0, dateien[durchlauf - 1].LastIndexOf(@"\")) + @"\" + datei_neu);
+						File.Move(dateien[durchlauf - 1], dateien[durchlauf - 1].Substring(0, dateien[durchlauf - 1].LastIndexOf(Path.DirectorySeparatorChar)) + Path.DirectorySeparatorChar + datei_neu);
 					}
 					catch (FileNotFoundException) {
 						if (MessageBox.Show ("Source file does not exist.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
@@ -253,9 +253,9 @@ namespace MassRename
 				for (for_i = 0; for_i < dateien.Length * counterstep;  for_i += for_step) {
 					datei_neu = this.anfang + (this.start + for_i).ToString(nullen) + this.ende;
 					this.durchlauf++;
-					this.textBox_log.BeginInvoke(new TextDelegate(SetText));
+					this.textBox_log.Invoke(new TextDelegate(SetText));
 					try {
-						File.Move(dateien[durchlauf - 1], dateien[durchlauf - 1].Substring(0, dateien[durchlauf - 1].LastIndexOf(@"\")) + @"\" + datei_neu);
+						File.Move(dateien[durchlauf - 1], dateien[durchlauf - 1].Substring(0, dateien[durchlauf - 1].LastIndexOf(Path.DirectorySeparatorChar)) + Path.DirectorySeparatorChar + datei_neu);
 					}
 					catch (FileNotFoundException) {
 						if (MessageBox.Show ("Source file does not exist.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
@@ -288,7 +288,7 @@ namespace MassRename
 		private void SetText()
 		{
 			if (this.durchlauf >= 1 && this.durchlauf <= this.dateien.Length) {
-				this.textBox_log.Text = this.textBox_log.Text + "\r\n" + this.durchlauf + ": " + dateien[this.durchlauf - 1].Substring(dateien[this.durchlauf - 1].LastIndexOf(@"\") + 1) + " --> " + this.datei_neu;
+				this.textBox_log.Text = this.textBox_log.Text + "\r\n" + this.durchlauf + ": " + dateien[this.durchlauf - 1].Substring(dateien[this.durchlauf - 1].LastIndexOf(Path.DirectorySeparatorChar) + 1) + " --> " + this.datei_neu;
 			}
 		}
 		private void SetTextEnde()
