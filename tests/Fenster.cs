@@ -48,6 +48,10 @@ namespace MassRename.Tests
 		{
 			DateTime ende = DateTime.Now.AddSeconds(20);
 			while (!bis() && DateTime.Now < ende) {
+				// A message box that the run did not expect (the worker's error boxes) is answered
+				// OK, so a broken run fails its test instead of hanging it.
+				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+					dialog.DialogResult = DialogResult.OK;
 				Application.DoEvents();
 				Thread.Sleep(20);
 			}
