@@ -26,28 +26,30 @@ namespace MassRename.Tests
 			ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/update-server/server.py") + "\" " + port);
 			psi.WorkingDirectory = ordner;
 			psi.UseShellExecute = false;
-			using (Hauptfenster hf = Fenster.Starten(ordner))
-			using (Process server = Process.Start(psi)) {
-				Assert.True(Fenster.Warten(() => { try { new TcpClient("127.0.0.1", port).Close(); return true; } catch (SocketException) { return false; } }));
+			using (Hauptfenster hf = Fenster.Starten(ordner)) {
+				Process server = Process.Start(psi);
+				try {
+					Assert.True(Fenster.Warten(() => { try { new TcpClient("127.0.0.1", port).Close(); return true; } catch (SocketException) { return false; } }));
 
-				File.WriteAllText(versionsdatei, "1.03\nhttp://download.example/MassRename-1.03.zip\n");
-				VersionCheck vc = Pruefen(hf);
-				Assert.Equal("Sie nutzen momentan die aktuellste Version 1.03", vc.text_label.Text);
-				Assert.False(vc.download_linkLabel.Visible);
-				vc.Dispose();
+					File.WriteAllText(versionsdatei, "1.03\nhttp://download.example/MassRename-1.03.zip\n");
+					using (VersionCheck vc = Pruefen(hf)) {
+						Assert.Equal("Sie nutzen momentan die aktuellste Version 1.03", vc.text_label.Text);
+						Assert.False(vc.download_linkLabel.Visible);
+					}
 
-				File.WriteAllText(versionsdatei, "1.04\nhttp://download.example/MassRename-1.04.zip\n");
-				vc = Pruefen(hf);
-				Assert.Equal("Es ist eine neuere Version 1.04 verfügbar.", vc.text_label.Text);
-				Assert.True(vc.download_linkLabel.Visible);
-				Assert.Equal("http://download.example/MassRename-1.04.zip", vc.download_link);
-				vc.Dispose();
-
-				server.Kill();
-				server.WaitForExit();
-				vc = Pruefen(hf);
-				Assert.StartsWith("Es konnte leider keine Verbindung zum Server aufgebaut werden.", vc.text_label.Text);
-				vc.Dispose();
+					File.WriteAllText(versionsdatei, "1.04\nhttp://download.example/MassRename-1.04.zip\n");
+					using (VersionCheck vc = Pruefen(hf)) {
+						Assert.Equal("Es ist eine neuere Version 1.04 verfügbar.", vc.text_label.Text);
+						Assert.True(vc.download_linkLabel.Visible);
+						Assert.Equal("http://download.example/MassRename-1.04.zip", vc.download_link);
+					}
+				}
+				finally {
+					server.Kill();
+					server.WaitForExit();
+				}
+				using (VersionCheck vc = Pruefen(hf))
+					Assert.StartsWith("Es konnte leider keine Verbindung zum Server aufgebaut werden.", vc.text_label.Text);
 			}
 		}
 
