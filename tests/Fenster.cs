@@ -23,19 +23,19 @@ namespace MassRename.Tests
 		}
 
 		/// <summary>
-		/// Runs the click and answers each modal dialog it opens, in turn, with the given results.
+		/// Runs the click and answers each modal dialog it opens with the given result.
 		/// Returns the titles of the dialogs answered.
 		/// </summary>
-		public static List<string> Antworten(Action klick, params DialogResult[] antworten)
+		public static List<string> Antworten(Action klick, DialogResult antwort)
 		{
 			List<Form> beantwortet = new List<Form>();
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate {
 				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !beantwortet.Contains(f));
-				if (dialog != null && beantwortet.Count < antworten.Length) {
+				if (dialog != null) {
 					beantwortet.Add(dialog);
-					dialog.DialogResult = antworten[beantwortet.Count - 1];
+					dialog.DialogResult = antwort;
 				}
 			};
 			timer.Start();

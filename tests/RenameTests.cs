@@ -92,7 +92,6 @@ namespace MassRename.Tests
 					DateTime ende = DateTime.Now.AddSeconds(20);
 					while (r.durchlauf < 1 && DateTime.Now < ende)
 						Thread.Sleep(20);
-					Thread.Sleep(200);
 					Fenster.Feld<Button>(r, "button_abbrechen").PerformClick();
 					Assert.True(Fenster.Warten(() => !Fenster.Feld<Thread>(r, "thread").IsAlive));
 					Assert.Contains("Umbenennen abgebrochen!", Fenster.Zeilen(Fenster.Feld<TextBox>(r, "textBox_log").Text));
