@@ -562,6 +562,21 @@ namespace MassRename
 				}
 				return;
 			}
+			// ZÄHLSCHRITT
+			try
+			{
+				Convert.ToInt32(textBox_counterstep.Text);
+			}
+			catch
+			{
+				DialogResult dr = MessageBox.Show("Der Zählschritt muss eine gültige Zahl sein.\r\nUm diesen Wert wird der Counter von Datei zu Datei erhöht.","Fehler",MessageBoxButtons.OK,MessageBoxIcon.Error);
+				if (dr == DialogResult.OK)
+				{
+					textBox_counterstep.Select();
+					button_start.Enabled = true;
+				}
+				return;
+			}
 			// ENDE
 			if (textBox_ende.Text == "")
 			{
@@ -586,7 +601,7 @@ namespace MassRename
 				r.pfad = pfad;
 				r.endung     = textBox_endung.Text;
 				r.anfang     = textBox_anfang.Text;
-				// Start and digit count passed the checks above, so these conversions succeed.
+				// Start, digit count and step passed the checks above, so these conversions succeed.
 				r.start      = Convert.ToInt32(textBox_start.Text);
 				r.stellen    = Convert.ToInt32(textBox_stellen.Text);
 				r.invers     = checkBox_invers.Checked;

@@ -207,9 +207,11 @@ namespace MassRename
 				} while (sortiert == false);
 			} catch {
 				if (MessageBox.Show("Es wurde keine Datei mit der Endung \"" + endung + "\" im Quellordner gefunden.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
-					this.button_ok.Enabled = true;
-					this.button_abbrechen.Enabled = false;
-					this.textBox_log.Text += "\r\n------------------------------------\r\nUmbenennen beendet!";
+					this.BeginInvoke(new TextDelegate(SetMouse));
+					this.textBox_log.BeginInvoke(new TextDelegate(SetTextBoxMouse));
+					this.textBox_log.BeginInvoke(new TextDelegate(SetTextEnde));
+					this.button_ok.BeginInvoke(new TextDelegate(SetOk));
+					this.button_abbrechen.BeginInvoke(new TextDelegate(SetAbbrechen));
 					return;
 				}
 			}
@@ -228,22 +230,22 @@ namespace MassRename
 					}
 					catch (FileNotFoundException) {
 						if (MessageBox.Show ("Source file does not exist.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
-							return;
+							break;
 						}
 					}
 					catch (IOException) {
 						if (MessageBox.Show ("Destination not acceptable.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
-							return;
+							break;
 						}
 					}
 					catch (SecurityException) {
 						if (MessageBox.Show ("You do not have permission for this operation.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
-							return;
+							break;
 						}
 					}
 					catch (Exception e) {
 						if (MessageBox.Show("File rename failed, reason: \r\n" + e.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
-							return;
+							break;
 						}
 					}
 				}
@@ -259,22 +261,22 @@ namespace MassRename
 					}
 					catch (FileNotFoundException) {
 						if (MessageBox.Show ("Source file does not exist.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
-							return;
+							break;
 						}
 					}
 					catch (IOException) {
 						if (MessageBox.Show ("Destination not acceptable.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
-							return;
+							break;
 						}
 					}
 					catch (SecurityException) {
 						if (MessageBox.Show ("You do not have permission for this operation.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
-							return;
+							break;
 						}
 					}
 					catch (Exception e) {
 						if (MessageBox.Show("File rename failed, reason: \r\n" + e.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK) {
-							return;
+							break;
 						}
 					}
 				}
@@ -326,6 +328,10 @@ namespace MassRename
 				}
 			}
 			this.textBox_log.Text += "\r\n------------------------------------\r\nUmbenennen abgebrochen!";
+			SetMouse();
+			SetTextBoxMouse();
+			SetOk();
+			SetAbbrechen();
 		}
 	}
 }

@@ -147,6 +147,9 @@ namespace MassRename
 			catch (WebException) {
 				this.error = true;
 			}
+			catch (IOException) {
+				this.error = true;
+			}
 			this.text_label.BeginInvoke(new TextDelegate(this.SetText));
 		}
 

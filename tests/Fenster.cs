@@ -95,14 +95,16 @@ namespace MassRename.Tests
 		}
 
 		/// <summary>
-		/// Clicks Start, answers the confirmation with Yes and waits for the run's end. Returns the log's lines.
+		/// Clicks Start, answers the confirmation with Yes and waits for the run's end: the window
+		/// released, with OK enabled and the normal cursor. Returns the log's lines.
 		/// </summary>
 		public static string[] Umbenennen(Hauptfenster hf)
 		{
 			Antworten(Feld<Button>(hf, "button_start").PerformClick, DialogResult.Yes);
 			using (Rename r = Application.OpenForms.OfType<Rename>().Single()) {
 				TextBox log = Feld<TextBox>(r, "textBox_log");
-				Assert.True(Warten(() => log.Text.EndsWith("Umbenennen beendet!")), log.Text);
+				Assert.True(Warten(() => log.Text.EndsWith("Umbenennen beendet!") && Feld<Button>(r, "button_ok").Enabled), log.Text);
+				Assert.Equal(Cursors.Default, r.Cursor);
 				return Zeilen(log.Text);
 			}
 		}

@@ -73,11 +73,40 @@ namespace MassRename.Tests
 				Assert.True(start.Enabled);
 
 				Fenster.Feld<TextBox>(hf, "textBox_stellen").Text = "2";
+				Fenster.Feld<TextBox>(hf, "textBox_counterstep").Text = "";
+				Assert.Equal(new[] { "Fehler" }, Fenster.Antworten(start.PerformClick, DialogResult.OK));
+				Assert.True(start.Enabled);
+
+				Fenster.Feld<TextBox>(hf, "textBox_counterstep").Text = "1";
 				Assert.Equal(new[] { "MassRename - start MassRename" }, Fenster.Antworten(start.PerformClick, DialogResult.No));
 				Assert.True(start.Enabled);
 				Assert.Empty(Application.OpenForms.OfType<Rename>());
 			}
 			Assert.Equal(new[] { "a.jpg=a.jpg", "b.jpg=b.jpg" }, Fenster.Inhalt(ordner));
+		}
+
+		[Fact]
+		public void Fehler_beenden_den_Lauf()
+		{
+			// The second file's new name is taken: the run shows an error box there and ends.
+			string ordner = Fenster.Ordner("a.txt", "b.txt", "bild_01.jpg");
+			using (Hauptfenster hf = Fenster.Starten(ordner)) {
+				Fenster.Eingeben(hf, "*.txt", "bild_", ".jpg");
+				Assert.Equal(new[] {
+					"Umbenennen gestartet...",
+					"1: a.txt --> bild_00.jpg",
+					"2: b.txt --> bild_01.jpg",
+					"------------------------------------",
+					"Umbenennen beendet!" }, Fenster.Umbenennen(hf));
+				Assert.Equal(new[] { "b.txt=b.txt", "bild_00.jpg=a.txt", "bild_01.jpg=bild_01.jpg" }, Fenster.Inhalt(ordner));
+
+				// The folder is gone when the run lists it.
+				Directory.Delete(ordner, true);
+				Assert.Equal(new[] {
+					"Umbenennen gestartet...",
+					"------------------------------------",
+					"Umbenennen beendet!" }, Fenster.Umbenennen(hf));
+			}
 		}
 
 		[Fact]
@@ -95,6 +124,8 @@ namespace MassRename.Tests
 					Fenster.Feld<Button>(r, "button_abbrechen").PerformClick();
 					Assert.True(Fenster.Warten(() => !Fenster.Feld<Thread>(r, "thread").IsAlive));
 					Assert.Contains("Umbenennen abgebrochen!", Fenster.Zeilen(Fenster.Feld<TextBox>(r, "textBox_log").Text));
+					Assert.True(Fenster.Feld<Button>(r, "button_ok").Enabled);
+					Assert.Equal(Cursors.Default, r.Cursor);
 				}
 			}
 			Assert.Contains("c.jpg=c.jpg", Fenster.Inhalt(ordner));
