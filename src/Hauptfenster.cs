@@ -24,7 +24,7 @@ namespace MassRename
 		private Label label_anfang;
 		private TextBox textBox_endung;
 		private Label label_endung;
-		private Label labelendung;
+		private Label label_endung_hinweis;
 		private FolderBrowserDialog folderBrowserDialog1;
 		private TextBox textBox_start;
 		private Label label_start;
@@ -99,7 +99,7 @@ namespace MassRename
 			this.label_anfang = new System.Windows.Forms.Label();
 			this.textBox_endung = new System.Windows.Forms.TextBox();
 			this.label_endung = new System.Windows.Forms.Label();
-			this.labelendung = new System.Windows.Forms.Label();
+			this.label_endung_hinweis = new System.Windows.Forms.Label();
 			this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
 			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
 			this.textBox_pfad = new System.Windows.Forms.TextBox();
@@ -247,15 +247,15 @@ namespace MassRename
 			this.label_endung.Text = "nur diese Dateieindung:";
 			this.label_endung.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 			// 
-			// labelendung
+			// label_endung_hinweis
 			// 
-			this.labelendung.Font = new System.Drawing.Font("Arial", 6.75F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.labelendung.Location = new System.Drawing.Point(190, 38);
-			this.labelendung.Name = "labelendung";
-			this.labelendung.Size = new System.Drawing.Size(86, 16);
-			this.labelendung.TabIndex = 27;
-			this.labelendung.Text = "(*.* = alle Dateien)";
-			this.labelendung.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			this.label_endung_hinweis.Font = new System.Drawing.Font("Arial", 6.75F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.label_endung_hinweis.Location = new System.Drawing.Point(190, 38);
+			this.label_endung_hinweis.Name = "label_endung_hinweis";
+			this.label_endung_hinweis.Size = new System.Drawing.Size(86, 16);
+			this.label_endung_hinweis.TabIndex = 27;
+			this.label_endung_hinweis.Text = "(*.* = alle Dateien)";
+			this.label_endung_hinweis.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// folderBrowserDialog1
 			// 
@@ -411,7 +411,7 @@ namespace MassRename
 			// 
 			this.groupBox_quelle.Controls.Add(this.label_pfad);
 			this.groupBox_quelle.Controls.Add(this.label_endung);
-			this.groupBox_quelle.Controls.Add(this.labelendung);
+			this.groupBox_quelle.Controls.Add(this.label_endung_hinweis);
 			this.groupBox_quelle.Controls.Add(this.checkBox_unterordner);
 			this.groupBox_quelle.Controls.Add(this.textBox_endung);
 			this.groupBox_quelle.Controls.Add(this.label_unterordner);
