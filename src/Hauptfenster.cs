@@ -272,7 +272,7 @@ namespace MassRename
 			this.textBox_pfad.Size = new System.Drawing.Size(100, 20);
 			this.textBox_pfad.TabIndex = 0;
 			this.toolTip.SetToolTip(this.textBox_pfad, "Doppelklicken Sie, um einen anderen Ordner zu wählen");
-			this.textBox_pfad.DoubleClick += new System.EventHandler(this.textBox_pfad_Clicked);
+			this.textBox_pfad.DoubleClick += new System.EventHandler(this.textBox_pfad_DoubleClick);
 			// 
 			// textBox_ende
 			// 
@@ -628,7 +628,7 @@ namespace MassRename
 		/// <summary>
 		/// A double-click on the read-only path box runs the same folder dialog as the menu.
 		/// </summary>
-		private void textBox_pfad_Clicked(object sender, System.EventArgs e)
+		private void textBox_pfad_DoubleClick(object sender, System.EventArgs e)
 		{
 			menuItem_ordner.PerformClick();
 		}
