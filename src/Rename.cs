@@ -29,7 +29,7 @@ namespace MassRename
 		private int for_step;
 		public string[] dateien;
 		public int durchlauf;
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label label_titel;
 		public string datei_neu;
 
 		public Rename()
@@ -60,7 +60,7 @@ namespace MassRename
 			this.textBox_log = new System.Windows.Forms.TextBox();
 			this.button_abbrechen = new System.Windows.Forms.Button();
 			this.button_ok = new System.Windows.Forms.Button();
-			this.label1 = new System.Windows.Forms.Label();
+			this.label_titel = new System.Windows.Forms.Label();
 			this.SuspendLayout();
 			// 
 			// textBox_log
@@ -91,21 +91,21 @@ namespace MassRename
 			this.button_ok.Text = "OK";
 			this.button_ok.Click += new System.EventHandler(this.button_ok_Click);
 			// 
-			// label1
+			// label_titel
 			// 
-			this.label1.Font = new System.Drawing.Font("Arial", 11.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.label1.Location = new System.Drawing.Point(80, 8);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(232, 23);
-			this.label1.TabIndex = 9;
-			this.label1.Text = "Umbenennungsvorgang läuft";
-			this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			this.label_titel.Font = new System.Drawing.Font("Arial", 11.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.label_titel.Location = new System.Drawing.Point(80, 8);
+			this.label_titel.Name = "label_titel";
+			this.label_titel.Size = new System.Drawing.Size(232, 23);
+			this.label_titel.TabIndex = 9;
+			this.label_titel.Text = "Umbenennungsvorgang läuft";
+			this.label_titel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// Rename
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(392, 263);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.label_titel);
 			this.Controls.Add(this.button_ok);
 			this.Controls.Add(this.button_abbrechen);
 			this.Controls.Add(this.textBox_log);
